@@ -1,0 +1,117 @@
+using ESRI.ArcGIS.Desktop.AddIns;
+using System;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Geometry;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+using ESRI.ArcGIS.Geodatabase;
+
+namespace ArcsForGISESRI1061
+{
+    /// <summary>
+    /// ArcMap tool that lets the user drag a rectangle on the map
+    /// and opens the chart dialog for the selected area.
+    /// </summary>
+    public class PartRect : ESRI.ArcGIS.Desktop.AddIns.Tool
+    {
+        private bool isRectangleDrawn = false;
+
+        public PartRect()
+        {
+        }
+        
+        protected override void OnUpdate()
+        {
+            Cursor = System.Windows.Forms.Cursors.Cross;
+        }
+
+        public void GetRectCoordinates(IActiveView activeView)
+        {
+            try
+            {
+                if (activeView == null) return;
+                IScreenDisplay screenDisplay = activeView.ScreenDisplay;
+                // Drawing must sit between StartDrawing and FinishDrawing on the same display; no
+                // screen cache, so the outline goes straight to the window.
+                screenDisplay.StartDrawing(screenDisplay.hDC, (System.Int16)ESRI.ArcGIS.Display.esriScreenCache.esriNoScreenCache);
+
+                //Define symbol to draw the rectangle
+                ISimpleLineSymbol fillSymbol = new SimpleLineSymbolClass();
+                Envelope rectangleEnv = new EnvelopeClass();
+                ISymbol barsym = fillSymbol as ISymbol;
+
+                //Define the rectangle interface to track
+                IRubberBand rubberEnv = new RubberEnvelopeClass();
+                // TrackNew blocks until the drag ends; the envelope comes back in the map's
+                // current spatial reference.
+                IGeometry geo = rubberEnv.TrackNew(screenDisplay, barsym);
+                
+
+                IPoint pointTopLeft = new Point();
+                IPoint pointRightBotton = new Point();
+
+                // Envelope of an envelope is itself, so projecting env also changes geo, which is
+                // drawn below.
+                IEnvelope env = (IEnvelope)geo.Envelope;
+
+                // convert to web mercator projection view 
+
+                Type type = null;
+                type = Type.GetTypeFromProgID("esriGeometry.SpatialReferenceEnvironment");
+                ISpatialReferenceFactory pSpRefFact = new SpatialReferenceEnvironmentClass();
+                IProjectedCoordinateSystem pWebMercCS = pSpRefFact.CreateProjectedCoordinateSystem(3857);
+
+                // 3857 is the Web Mercator code; after projecting, the corners are in metres of
+                // that system.
+                env.Project(pWebMercCS);
+                
+
+                // get the corner coordinates of the envelope
+                pointTopLeft.X = env.XMin;
+                pointTopLeft.Y = env.YMin;
+                pointRightBotton.X = env.XMax;
+                pointRightBotton.Y = env.YMax;
+
+
+                screenDisplay.SetSymbol(barsym);
+                screenDisplay.DrawRectangle(geo as IEnvelope);
+
+                // The flag is only ever false, so every mouse down starts a new drag.
+                isRectangleDrawn = false;
+
+                screenDisplay.FinishDrawing();
+                activeView.Refresh();
+                // deactivate the rectangle tool
+                ArcMap.Application.CurrentTool = null;
+
+                // The rectangle tool opens the chart set to harvest.
+                OpenChartDialog openChartDialog = new OpenChartDialog(pointTopLeft, pointRightBotton, (int)AREYPETypesEnum.harvest, false);
+                openChartDialog.ShowDialog();
+
+            }
+            catch (System.Exception ex)
+
+            {
+
+                System.Console.WriteLine(ex.Message);
+
+            }
+
+        }
+
+        protected override void OnMouseDown(MouseEventArgs arg)
+        {
+            base.OnMouseDown(arg);
+
+            ESRI.ArcGIS.Framework.IDocument document = ArcMap.Application.Document;
+            ESRI.ArcGIS.ArcMapUI.IMxDocument mxDocument = (ESRI.ArcGIS.ArcMapUI.IMxDocument)document;
+            if (!isRectangleDrawn)
+            {
+                GetRectCoordinates(mxDocument.ActiveView);
+            }
+
+        }
+    }
+
+}
