@@ -48,8 +48,6 @@ namespace ArcsForGISESRI1061
                 IPolygon polygon = rubberPolygon.TrackNew(screenDisplay, sym) as IPolygon;
                 
                 // Convert to web mercator projection
-                Type type = null;
-                type = Type.GetTypeFromProgID("esriGeometry.SpatialReferenceEnvironment");
                 ISpatialReferenceFactory pSpRefFact = new SpatialReferenceEnvironmentClass();
                 IProjectedCoordinateSystem pWebMercCS = pSpRefFact.CreateProjectedCoordinateSystem(3857);
                 // 3857 is the Web Mercator code; Project changes the polygon in place, so

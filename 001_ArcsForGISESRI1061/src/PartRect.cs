@@ -57,8 +57,6 @@ namespace ArcsForGISESRI1061
 
                 // convert to web mercator projection view 
 
-                Type type = null;
-                type = Type.GetTypeFromProgID("esriGeometry.SpatialReferenceEnvironment");
                 ISpatialReferenceFactory pSpRefFact = new SpatialReferenceEnvironmentClass();
                 IProjectedCoordinateSystem pWebMercCS = pSpRefFact.CreateProjectedCoordinateSystem(3857);
 

@@ -3,6 +3,7 @@ using System;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Carto;
 
 namespace ArcsForGISESRI1061
 {
@@ -33,8 +34,6 @@ namespace ArcsForGISESRI1061
 
                 // Convert to web mercator projection
 
-                Type type = null;
-                type = Type.GetTypeFromProgID("esriGeometry.SpatialReferenceEnvironment");
                 ISpatialReferenceFactory pSpRefFact = new SpatialReferenceEnvironmentClass();
                 IProjectedCoordinateSystem pWebMercCS = pSpRefFact.CreateProjectedCoordinateSystem(3857);
 

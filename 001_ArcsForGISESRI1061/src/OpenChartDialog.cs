@@ -1,0 +1,88 @@
+using System;
+using System.Configuration;
+using System.Drawing;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Geometry;
+using Npgsql;
+using ZedGraph;
+
+namespace ArcsForGISESRI1061
+{
+    /// <summary>
+    /// Dialog with a bar chart of the hectares of one area type per year for the picked box or
+    /// place, in Web Mercator metres; the drop-down picks the type.
+    /// </summary>
+    public class OpenChartDialog : Form
+    {
+        private readonly double xMin, yMin, xMax, yMax;
+        private readonly ComboBox typeList = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
+        private readonly ZedGraphControl chart = new ZedGraphControl { Dock = DockStyle.Fill };
+
+        /// <summary>
+        /// For a box: "TopLeft" holds the minimums and "RightBotton" the maximums. The last
+        /// argument is false at every call and has no effect.
+        /// </summary>
+        public OpenChartDialog(IPoint pointTopLeft, IPoint pointRightBotton, int type, bool flag)
+            : this(pointTopLeft.X, pointTopLeft.Y, pointRightBotton.X, pointRightBotton.Y, type)
+        {
+        }
+
+        /// <summary>
+        /// For one place, a box of no size.
+        /// </summary>
+        public OpenChartDialog(double x, double y, int type, bool flag)
+            : this(x, y, x, y, type)
+        {
+        }
+
+        private OpenChartDialog(double xMin, double yMin, double xMax, double yMax, int type)
+        {
+            this.xMin = xMin;
+            this.yMin = yMin;
+            this.xMax = xMax;
+            this.yMax = yMax;
+            Text = "Area per year";
+            Size = new Size(640, 480);
+            Controls.Add(chart);
+            Controls.Add(typeList);
+            typeList.Items.AddRange(Enum.GetNames(typeof(AREYPETypesEnum)));
+            typeList.SelectedIndexChanged += (sender, e) => LoadChart();
+            typeList.SelectedIndex = type;
+        }
+
+        /// <summary>
+        /// Sums by year the hectares of the chosen type whose box meets the picked one.
+        /// </summary>
+        private void LoadChart()
+        {
+            PointPairList bars = new PointPairList();
+            // The add-in's own config, not the host program's.
+            Configuration config = ConfigurationManager.OpenExeConfiguration(GetType().Assembly.Location);
+            using (NpgsqlConnection connection = new NpgsqlConnection(config.ConnectionStrings.ConnectionStrings["arcs"].ConnectionString))
+            using (NpgsqlCommand command = new NpgsqlCommand(
+                "SELECT year, sum(hectares) FROM areas WHERE type = @type AND x_min <= @xmax AND x_max >= @xmin " +
+                "AND y_min <= @ymax AND y_max >= @ymin GROUP BY year ORDER BY year", connection))
+            {
+                command.Parameters.AddWithValue("type", typeList.SelectedIndex);
+                command.Parameters.AddWithValue("xmin", xMin);
+                command.Parameters.AddWithValue("ymin", yMin);
+                command.Parameters.AddWithValue("xmax", xMax);
+                command.Parameters.AddWithValue("ymax", yMax);
+                connection.Open();
+                using (NpgsqlDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read()) bars.Add(reader.GetInt32(0), reader.GetDouble(1));
+                }
+            }
+
+            GraphPane pane = chart.GraphPane;
+            pane.CurveList.Clear();
+            pane.Title.Text = "Hectares " + typeList.Text + " per year";
+            pane.XAxis.Title.Text = "Year";
+            pane.YAxis.Title.Text = "Hectares";
+            pane.AddBar(typeList.Text, bars, Color.ForestGreen);
+            chart.AxisChange();
+            chart.Invalidate();
+        }
+    }
+}
