@@ -79,6 +79,7 @@ namespace ArcsForGISESRI1061
             pane.CurveList.Clear();
             pane.Title.Text = "Hectares " + typeList.Text + " per year";
             pane.XAxis.Title.Text = "Year";
+            pane.XAxis.Scale.MajorStep = 1;
             pane.YAxis.Title.Text = "Hectares";
             pane.AddBar(typeList.Text, bars, Color.ForestGreen);
             chart.AxisChange();
