@@ -15,6 +15,9 @@ namespace ArcsForGISESRI1061
     public class OpenChartDialog : Form
     {
         private readonly double xMin, yMin, xMax, yMax;
+        // From the add-in's own config, not the host program's.
+        private readonly string connectionString = ConfigurationManager.OpenExeConfiguration(typeof(OpenChartDialog).Assembly.Location)
+            .ConnectionStrings.ConnectionStrings["arcs"].ConnectionString;
         private readonly ComboBox typeList = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly ZedGraphControl chart = new ZedGraphControl { Dock = DockStyle.Fill };
 
@@ -56,9 +59,7 @@ namespace ArcsForGISESRI1061
         private void LoadChart()
         {
             PointPairList bars = new PointPairList();
-            // The add-in's own config, not the host program's.
-            Configuration config = ConfigurationManager.OpenExeConfiguration(GetType().Assembly.Location);
-            using (NpgsqlConnection connection = new NpgsqlConnection(config.ConnectionStrings.ConnectionStrings["arcs"].ConnectionString))
+            using (NpgsqlConnection connection = new NpgsqlConnection(connectionString))
             using (NpgsqlCommand command = new NpgsqlCommand(
                 "SELECT year, sum(hectares) FROM areas WHERE type = @type AND x_min <= @xmax AND x_max >= @xmin " +
                 "AND y_min <= @ymax AND y_max >= @ymin GROUP BY year ORDER BY year", connection))
