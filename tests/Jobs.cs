@@ -41,9 +41,9 @@ public class Jobs
         Run("UninstallPlugin.exe", home, registry);
         Assert.Empty(Directory.GetFiles(folder));
 
-        // Without ArcGIS Desktop's key nothing is installed, and the installer says nothing.
+        // Without ArcGIS Desktop's key nothing is installed, and the installer fails.
         string bare = NewFolder();
-        Assert.Equal(0, Run("InstallPlugin.exe", bare, NewFolder()));
+        Assert.Equal(1, Run("InstallPlugin.exe", bare, NewFolder()));
         Assert.False(Directory.Exists(Path.Combine(bare, "ArcGIS")));
     }
 

@@ -46,6 +46,12 @@ namespace ArcsForGISESRI1061
                 // TrackNew blocks until the user finishes the polygon; the result is in the map's
                 // current spatial reference.
                 IPolygon polygon = rubberPolygon.TrackNew(screenDisplay, sym) as IPolygon;
+
+                // The outline is drawn in the map's own coordinates, before projecting, and the
+                // drawing is finished before anything below can throw; a cancelled track is null.
+                screenDisplay.SetSymbol(sym);
+                if (polygon != null) screenDisplay.DrawPolyline(polygon);
+                screenDisplay.FinishDrawing();
                 
                 // Convert to web mercator projection
                 ISpatialReferenceFactory pSpRefFact = new SpatialReferenceEnvironmentClass();
@@ -65,15 +71,9 @@ namespace ArcsForGISESRI1061
                 pointRightBotton.X = polygon.Envelope.XMax;
                 pointRightBotton.Y = polygon.Envelope.YMax;
 
-                screenDisplay.SetSymbol(sym);
-                // The outline is drawn after projecting, so it uses Web Mercator coordinates, not
-                // the map's own.
-                screenDisplay.DrawPolyline(polygon);
-
                 // The flag is only ever false, so every mouse down starts a new track.
                 isPolygonDrawn = false;
                 
-                screenDisplay.FinishDrawing();
                 activeView.Refresh();
                 // deactivate the polygon tool
                 ArcMap.Application.CurrentTool = null;

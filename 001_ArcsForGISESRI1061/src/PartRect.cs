@@ -46,13 +46,19 @@ namespace ArcsForGISESRI1061
                 // TrackNew blocks until the drag ends; the envelope comes back in the map's
                 // current spatial reference.
                 IGeometry geo = rubberEnv.TrackNew(screenDisplay, barsym);
+
+                // The rectangle is drawn in the map's own coordinates, before projecting, and the
+                // drawing is finished before anything below can throw; a cancelled drag is null.
+                screenDisplay.SetSymbol(barsym);
+                if (geo != null) screenDisplay.DrawRectangle(geo as IEnvelope);
+                screenDisplay.FinishDrawing();
                 
 
                 IPoint pointTopLeft = new Point();
                 IPoint pointRightBotton = new Point();
 
                 // Envelope of an envelope is itself, so projecting env also changes geo, which is
-                // drawn below.
+                // drawn above, before that.
                 IEnvelope env = (IEnvelope)geo.Envelope;
 
                 // convert to web mercator projection view 
@@ -72,13 +78,9 @@ namespace ArcsForGISESRI1061
                 pointRightBotton.Y = env.YMax;
 
 
-                screenDisplay.SetSymbol(barsym);
-                screenDisplay.DrawRectangle(geo as IEnvelope);
-
                 // The flag is only ever false, so every mouse down starts a new drag.
                 isRectangleDrawn = false;
 
-                screenDisplay.FinishDrawing();
                 activeView.Refresh();
                 // deactivate the rectangle tool
                 ArcMap.Application.CurrentTool = null;
