@@ -4,8 +4,6 @@ using ESRI.ArcGIS.Desktop.AddIns;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geometry;
-using ESRI.ArcGIS.Geodatabase;
-using Newtonsoft.Json;
 
 namespace ArcsForGISESRI1061
 {

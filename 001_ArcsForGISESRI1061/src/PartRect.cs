@@ -4,8 +4,6 @@ using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geometry;
 using System.Windows.Forms;
-using Newtonsoft.Json;
-using ESRI.ArcGIS.Geodatabase;
 
 namespace ArcsForGISESRI1061
 {

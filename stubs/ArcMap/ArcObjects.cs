@@ -50,11 +50,6 @@ namespace ESRI.ArcGIS.Carto
     }
 }
 
-namespace ESRI.ArcGIS.Geodatabase
-{
-    internal class Placeholder { }
-}
-
 namespace ESRI.ArcGIS.Display
 {
     public enum esriScreenCache { esriNoScreenCache = -2 }
