@@ -36,7 +36,6 @@ namespace ArcsForGISESRI1061
 
                 //Define symbol to draw the rectangle
                 ISimpleLineSymbol fillSymbol = new SimpleLineSymbolClass();
-                Envelope rectangleEnv = new EnvelopeClass();
                 ISymbol barsym = fillSymbol as ISymbol;
 
                 //Define the rectangle interface to track
@@ -57,7 +56,7 @@ namespace ArcsForGISESRI1061
 
                 // Envelope of an envelope is itself, so projecting env also changes geo, which is
                 // drawn above, before that.
-                IEnvelope env = (IEnvelope)geo.Envelope;
+                IEnvelope env = geo.Envelope;
 
                 // convert to web mercator projection view 
 

@@ -26,7 +26,6 @@ namespace ArcsForGISESRI1061
                 IActiveView activeView = ArcMap.Document.ActiveView;
                 // get the screen display and display transformation.
                 IScreenDisplay screenDisplay = activeView.ScreenDisplay;
-                IDisplayTransformation displayTransformation = screenDisplay.DisplayTransformation;
 
                 // get the point from the displayTranformation object with 
                 // specific mouse coordintes

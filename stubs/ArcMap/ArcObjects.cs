@@ -117,7 +117,6 @@ namespace ESRI.ArcGIS.Geometry
     public interface IPoint : IGeometry { double X { get; set; } double Y { get; set; } }
     public interface IPolygon : IGeometry { }
     public interface IEnvelope : IGeometry { double XMin { get; set; } double YMin { get; set; } double XMax { get; set; } double YMax { get; set; } }
-    public interface Envelope : IEnvelope { }
 
     public class Point : IPoint
     {
@@ -127,7 +126,7 @@ namespace ESRI.ArcGIS.Geometry
         public void Project(IProjectedCoordinateSystem system) { X = WebMercator.X(X); Y = WebMercator.Y(Y); }
     }
 
-    public class EnvelopeClass : Envelope
+    public class EnvelopeClass : IEnvelope
     {
         public double XMin { get; set; }
         public double YMin { get; set; }
