@@ -1,5 +1,5 @@
 -- The add-in's schema and a small sample, loaded by psql as the postgres user; safe to load again.
--- Boxes are in Web Mercator metres (code 3857); type is an AREYPETypesEnum value.
+-- Boxes are in Web Mercator metres (code 3857); type is an AreaTypesEnum value.
 SELECT 'CREATE ROLE arcs LOGIN PASSWORD ''arcs''' WHERE NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'arcs')\gexec
 SELECT 'CREATE DATABASE arcs OWNER arcs' WHERE NOT EXISTS (SELECT FROM pg_database WHERE datname = 'arcs')\gexec
 \connect arcs

@@ -48,7 +48,7 @@ namespace ArcsForGISESRI1061
             Size = new Size(640, 480);
             Controls.Add(chart);
             Controls.Add(typeList);
-            typeList.Items.AddRange(Enum.GetNames(typeof(AREYPETypesEnum)));
+            typeList.Items.AddRange(Enum.GetNames(typeof(AreaTypesEnum)));
             typeList.SelectedIndexChanged += (sender, e) => LoadChart();
             typeList.SelectedIndex = type;
         }

@@ -77,7 +77,7 @@ namespace ArcsForGISESRI1061
                 ArcMap.Application.CurrentTool = null;
 
                 // The polygon tool opens the chart set to deforestation.
-                OpenChartDialog openChartDialog = new OpenChartDialog(pointTopLeft, pointRightBotton, (int)AREYPETypesEnum.deforest, false);
+                OpenChartDialog openChartDialog = new OpenChartDialog(pointTopLeft, pointRightBotton, (int)AreaTypesEnum.deforest, false);
                 openChartDialog.ShowDialog();
 
             }

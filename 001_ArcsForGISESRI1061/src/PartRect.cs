@@ -83,7 +83,7 @@ namespace ArcsForGISESRI1061
                 ArcMap.Application.CurrentTool = null;
 
                 // The rectangle tool opens the chart set to harvest.
-                OpenChartDialog openChartDialog = new OpenChartDialog(pointTopLeft, pointRightBotton, (int)AREYPETypesEnum.harvest, false);
+                OpenChartDialog openChartDialog = new OpenChartDialog(pointTopLeft, pointRightBotton, (int)AreaTypesEnum.harvest, false);
                 openChartDialog.ShowDialog();
 
             }

@@ -45,7 +45,7 @@ namespace ArcsForGISESRI1061
 
 
                 // The point tool opens the chart set to thinning.
-                OpenChartDialog openChartDialog = new OpenChartDialog(point.X, point.Y, (int)AREYPETypesEnum.thin, false);
+                OpenChartDialog openChartDialog = new OpenChartDialog(point.X, point.Y, (int)AreaTypesEnum.thin, false);
                 openChartDialog.ShowDialog();
             }
             catch (System.Exception ex)
