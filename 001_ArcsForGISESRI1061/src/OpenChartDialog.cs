@@ -22,11 +22,11 @@ namespace ArcsForGISESRI1061
         private readonly ZedGraphControl chart = new ZedGraphControl { Dock = DockStyle.Fill };
 
         /// <summary>
-        /// For a box: "TopLeft" holds the minimums and "RightBotton" the maximums. The last
-        /// argument is false at every call and has no effect.
+        /// For a box, by its lower left and upper right corners. The last argument is false at every
+        /// call and has no effect.
         /// </summary>
-        public OpenChartDialog(IPoint pointTopLeft, IPoint pointRightBotton, int type, bool flag)
-            : this(pointTopLeft.X, pointTopLeft.Y, pointRightBotton.X, pointRightBotton.Y, type)
+        public OpenChartDialog(IPoint pointLowerLeft, IPoint pointUpperRight, int type, bool flag)
+            : this(pointLowerLeft.X, pointLowerLeft.Y, pointUpperRight.X, pointUpperRight.Y, type)
         {
         }
 

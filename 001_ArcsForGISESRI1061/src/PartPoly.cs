@@ -59,15 +59,15 @@ namespace ArcsForGISESRI1061
                 polygon.Project(pWebMercCS);
 
                 // get the corner coordinates of the polygon envelope
-                IPoint pointTopLeft = new Point();
-                IPoint pointRightBotton = new Point();
+                IPoint pointLowerLeft = new Point();
+                IPoint pointUpperRight = new Point();
 
                 // Only the envelope goes to the dialog, so a concave or slanted polygon is sent as
-                // its bounding box. "TopLeft" holds the minimums and "RightBotton" the maximums.
-                pointTopLeft.X = polygon.Envelope.XMin;
-                pointTopLeft.Y = polygon.Envelope.YMin;
-                pointRightBotton.X = polygon.Envelope.XMax;
-                pointRightBotton.Y = polygon.Envelope.YMax;
+                // its bounding box.
+                pointLowerLeft.X = polygon.Envelope.XMin;
+                pointLowerLeft.Y = polygon.Envelope.YMin;
+                pointUpperRight.X = polygon.Envelope.XMax;
+                pointUpperRight.Y = polygon.Envelope.YMax;
 
                 // The flag is only ever false, so every mouse down starts a new track.
                 isPolygonDrawn = false;
@@ -77,7 +77,7 @@ namespace ArcsForGISESRI1061
                 ArcMap.Application.CurrentTool = null;
 
                 // The polygon tool opens the chart set to deforestation.
-                OpenChartDialog openChartDialog = new OpenChartDialog(pointTopLeft, pointRightBotton, (int)AreaTypesEnum.deforest, false);
+                OpenChartDialog openChartDialog = new OpenChartDialog(pointLowerLeft, pointUpperRight, (int)AreaTypesEnum.deforest, false);
                 openChartDialog.ShowDialog();
 
             }

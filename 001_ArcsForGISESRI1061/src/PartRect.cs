@@ -51,8 +51,8 @@ namespace ArcsForGISESRI1061
                 screenDisplay.FinishDrawing();
                 
 
-                IPoint pointTopLeft = new Point();
-                IPoint pointRightBotton = new Point();
+                IPoint pointLowerLeft = new Point();
+                IPoint pointUpperRight = new Point();
 
                 // Envelope of an envelope is itself, so projecting env also changes geo, which is
                 // drawn above, before that.
@@ -69,10 +69,10 @@ namespace ArcsForGISESRI1061
                 
 
                 // get the corner coordinates of the envelope
-                pointTopLeft.X = env.XMin;
-                pointTopLeft.Y = env.YMin;
-                pointRightBotton.X = env.XMax;
-                pointRightBotton.Y = env.YMax;
+                pointLowerLeft.X = env.XMin;
+                pointLowerLeft.Y = env.YMin;
+                pointUpperRight.X = env.XMax;
+                pointUpperRight.Y = env.YMax;
 
 
                 // The flag is only ever false, so every mouse down starts a new drag.
@@ -83,7 +83,7 @@ namespace ArcsForGISESRI1061
                 ArcMap.Application.CurrentTool = null;
 
                 // The rectangle tool opens the chart set to harvest.
-                OpenChartDialog openChartDialog = new OpenChartDialog(pointTopLeft, pointRightBotton, (int)AreaTypesEnum.harvest, false);
+                OpenChartDialog openChartDialog = new OpenChartDialog(pointLowerLeft, pointUpperRight, (int)AreaTypesEnum.harvest, false);
                 openChartDialog.ShowDialog();
 
             }
