@@ -35,18 +35,18 @@ namespace ArcsForGISESRI1061
                 screenDisplay.StartDrawing(screenDisplay.hDC, (System.Int16)ESRI.ArcGIS.Display.esriScreenCache.esriNoScreenCache);
 
                 //Define symbol to draw the rectangle
-                ISimpleLineSymbol fillSymbol = new SimpleLineSymbolClass();
-                ISymbol barsym = fillSymbol as ISymbol;
+                ISimpleLineSymbol lineSymbol = new SimpleLineSymbolClass();
+                ISymbol sym = lineSymbol as ISymbol;
 
                 //Define the rectangle interface to track
                 IRubberBand rubberEnv = new RubberEnvelopeClass();
                 // TrackNew blocks until the drag ends; the envelope comes back in the map's
                 // current spatial reference.
-                IGeometry geo = rubberEnv.TrackNew(screenDisplay, barsym);
+                IGeometry geo = rubberEnv.TrackNew(screenDisplay, sym);
 
                 // The rectangle is drawn in the map's own coordinates, before projecting, and the
                 // drawing is finished before anything below can throw; a cancelled drag is null.
-                screenDisplay.SetSymbol(barsym);
+                screenDisplay.SetSymbol(sym);
                 if (geo != null) screenDisplay.DrawRectangle(geo as IEnvelope);
                 screenDisplay.FinishDrawing();
                 
